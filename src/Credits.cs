@@ -18,9 +18,8 @@ public class Credits : MonoBehaviour {
 
 
 	void Update () {
-		// GetButton is true for every frame the button is held, so a press still held from the
-		// previous screen leaves straight away.
-		if(Input.GetButton("Action")) {
+		// Waits for a fresh press, so the press still held from the menu does not leave at once.
+		if(Input.GetButtonDown("Action")) {
 			Application.LoadLevel("Menu");
 		}
 	}

@@ -89,6 +89,10 @@ public class GameManager : MonoBehaviour
 	{
 		// Must run before answers arrive; the ending fires only when the answer count equals this.
 		nQuestions = FindObjectsOfType<Question>().Length;
+		// A game's count starts here: the manager outlives the scene, so the last game's answers and
+		// scores are cleared.
+		answers.Clear();
+		_policia = _psicologo = _pareja = _pasota = _taxi = 0;
 	}
 	
 	public int posibleEnds = 5;
