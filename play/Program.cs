@@ -80,7 +80,8 @@ public static class Program
 		{
 			Vector2 p = sprite.transform.position;
 			string alpha = sprite.color.a < 1 ? " alpha " + sprite.color.a.ToString("0.##") : "";
-			screen.AppendFormat("sprite {0} ({1:0.##}, {2:0.##}){3}\n", sprite.gameObject.name, p.x, p.y, alpha);
+			// Rounded, and + 0 so that a position a hair below zero reads 0, not -0.
+			screen.AppendFormat("sprite {0} ({1}, {2}){3}\n", sprite.gameObject.name, Math.Round(p.x, 2) + 0.0, Math.Round(p.y, 2) + 0.0, alpha);
 		}
 		if (Engine.played.Count > 0)
 		{
