@@ -23,7 +23,7 @@ public static class Program
 		Engine.Quit();
 	}
 
-	// Registers the scenes and loads the menu.
+	// Clears what an earlier run left, registers the scenes and loads the menu.
 	public static void Start()
 	{
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;

@@ -100,17 +100,17 @@ public class GameTests
 	[Fact]
 	public void IntroTypesItsLinesInTheChosenLanguageThenFadesOutAndLetsThePlayerWalk()
 	{
-		Run("down", "space");
-		Assert.Contains("label (40, 300): .\n", Program.Screen());
-		Assert.Contains("sprite PlayerSprite (0, 0)", Run("right 0.5"));
-		Assert.Contains("label (40, 300): ...\n", Program.Screen());
+		Assert.Contains("label (40, 300): .\n", Run("down", "space"));
+		string screen = Run("right 0.5");
+		Assert.Contains("sprite PlayerSprite (0, 0)", screen);
+		Assert.Contains("label (40, 300): ...\n", screen);
 		Assert.Contains("label (40, 300): ¿Ya es de día?\n", Run("space", "wait 1"));
 		for (int line = 2; line < 6; line++)
 		{
-			Run("space", "wait 2");
+			screen = Run("space", "wait 2");
 		}
-		Assert.Contains("label (40, 300): ¿QUÉ HA PASADO AQUÍ?", Program.Screen());
-		string screen = Run("space", "wait 1");
+		Assert.Contains("label (40, 300): ¿QUÉ HA PASADO AQUÍ?", screen);
+		screen = Run("space", "wait 1");
 		Assert.DoesNotContain("sprite Fade", screen);
 		Assert.DoesNotContain("label", screen);
 		Assert.Contains("sprite PlayerSprite (0.5, 0)", Run("right 0.5"));

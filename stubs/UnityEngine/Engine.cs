@@ -96,7 +96,7 @@ namespace UnityEngine
 
 		static void Destroy(GameObject obj)
 		{
-			obj.destroyed = obj.transform.destroyed = true;
+			obj.destroyed = true;
 			obj.components.ForEach(c => c.destroyed = true);
 			objects.Remove(obj);
 		}
@@ -244,11 +244,6 @@ namespace UnityEngine
 		public static bool GetButtonDown(string button)
 		{
 			return GetKeyDown("space");
-		}
-
-		public static bool GetButton(string button)
-		{
-			return now.Contains("space");
 		}
 
 		public static float GetAxisRaw(string axis)
