@@ -73,15 +73,15 @@ public class Answer : MonoBehaviour
 			// made.
 			if (_selected && _parent.show && !_parent.alreadySelected)
 			{
-				GUI.Label(new Rect( (float) GUIManager.instance.mLeft, 
-								(float) GUIManager.instance.quartH + (GUIManager.instance.lHeight*_position), 
+				GUI.Label(new Rect( GUIManager.instance.mLeft, 
+								GUIManager.instance.quartH + (GUIManager.instance.lHeight*_position), 
 								GUIManager.instance.lHeight / 2, 
 								GUIManager.instance.lHeight), 
 					">");
 			}
 			
-			GUI.Label(new Rect((float) GUIManager.instance.mLeft + (GUIManager.instance.lHeight / 2), 
-								(float) GUIManager.instance.quartH + (GUIManager.instance.lHeight*_position), 
+			GUI.Label(new Rect(GUIManager.instance.mLeft + (GUIManager.instance.lHeight / 2), 
+								GUIManager.instance.quartH + (GUIManager.instance.lHeight*_position), 
 								GUIManager.instance.rWidth, 
 								GUIManager.instance.lHeight),
 					_myAnswer);

@@ -223,8 +223,8 @@ public class Question : MonoBehaviour
 		if(_show && !_alreadySelected)
 		{
 			GUI.skin = GameManager.instance.guiSkin;
-			GUI.Label(new Rect((float) GUIManager.instance.mLeft, 
-								(float) GUIManager.instance.quartH, 
+			GUI.Label(new Rect(GUIManager.instance.mLeft, 
+								GUIManager.instance.quartH, 
 								GUIManager.instance.rWidth, 
 								GUIManager.instance.lHeight),
 					_questionLetterByLetter);
