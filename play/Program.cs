@@ -50,7 +50,7 @@ public static class Program
 		{
 			Input.held.Add(words[0]);
 		}
-		for (int i = Math.Max(1, (int) Math.Round(seconds * 60)); i > 0; i--)
+		for (int i = Math.Max(1, (int) Math.Round(seconds / Engine.frameTime)); i > 0; i--)
 		{
 			Engine.Frame();
 		}
